@@ -105,18 +105,16 @@ namespace GTRozszerzenie
                         {
                             if (keyPoprawaJednostekMiary != null)
                             {
-                                var v = keyPoprawaJednostekMiary.GetValue(_valueNameZezwalaj);
+                                var zezwalaj = keyPoprawaJednostekMiary.GetValue(_valueNameZezwalaj);
 
-                                if (v != null)
+                                if (zezwalaj != null)
                                 {
                                     // A value stored as anything other than a DWORD fails this
                                     // cast. The Load handler catches that and leaves the group and
                                     // the save button disabled.
-                                    int i = (int)v;
-
                                     // Only 1 means "tak". Zero or any other number is shown as
                                     // "nie".
-                                    if (i == 1)
+                                    if ((int)zezwalaj == 1)
                                     {
                                         // The current-value buttons have AutoCheck off and cannot
                                         // be changed by clicking, so both are set explicitly.
